@@ -115,8 +115,9 @@ namespace Selmetra
                     return string.Empty;
                 }
 
-                // Clamps the end to the last field index.
-                endExtractionAt = endAt > quote.GetUpperBound(0) ? quote.GetUpperBound(0) : endAt;
+                // Clamps the exclusive end to the number of fields, so the last field can be
+                // included.
+                endExtractionAt = endAt > quote.Length ? quote.Length : endAt;
                 quoteToReturn = string.Empty;
 
                 int testValue;
