@@ -227,7 +227,7 @@ namespace Selmetra
                         numberText = numberText.Substring(0, pointer - 1) + CommonFunctions.DecimalSeparator() + numberText.Substring(pointer + 1, numberText.Length - pointer - 1);
                     }
                     // Parses with the invariant culture after cutting at the first '%'.
-                    return double.Parse(CommonFunctions.QuoteExtract(numberText, 0, 1, "%"), CultureInfo.InvariantCulture);
+                    return double.Parse(CommonFunctions.ForceDecimal(CommonFunctions.QuoteExtract(numberText, 0, 1, "%")), CultureInfo.InvariantCulture);
                 }
 
                 //Now look for a second decimal separator and always choose the first one
@@ -236,9 +236,8 @@ namespace Selmetra
                 // "1.2".
                 adjustedString = CommonFunctions.QuoteExtract(adjustedString, 0, 2, CommonFunctions.DecimalSeparator());
 
-                // Invariant parsing expects '.', so under a ',' locale the separator reaches Parse
-                // unchanged.
-                return double.Parse(adjustedString, CultureInfo.InvariantCulture);
+                // Invariant parsing expects '.', so the user's separator is turned into '.' first.
+                return double.Parse(CommonFunctions.ForceDecimal(adjustedString), CultureInfo.InvariantCulture);
 
             }
             catch (ArgumentNullException argNullE)
@@ -259,7 +258,7 @@ namespace Selmetra
             adjustedString = CommonFunctions.QuoteExtract(adjustedString, 0, 2, CommonFunctions.DecimalSeparator());
             try
             {
-                return double.Parse(adjustedString, CultureInfo.InvariantCulture);
+                return double.Parse(CommonFunctions.ForceDecimal(adjustedString), CultureInfo.InvariantCulture);
 
             }
             catch (ArgumentNullException argNullE)
