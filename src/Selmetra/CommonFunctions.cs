@@ -560,8 +560,9 @@ namespace Selmetra
                     {
                         switch (textEntry[DataPlace])
                         {
-                            // A lowercase 'e' is kept for exponent notation; 'E' is not kept here.
+                            // 'e' and 'E' are kept for exponent notation.
                             case 'e':
+                            case 'E':
                                 continue;
                             //Continue on, can't eliminate this legit double format
                             case '-':
