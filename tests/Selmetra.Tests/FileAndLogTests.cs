@@ -11,24 +11,16 @@ namespace Selmetra.Tests
         [Fact]
         public void SafeDeleteMovesToTheRecycleBin()
         {
-            string dataHome = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
             using (TempFolder folder = new TempFolder())
+            using (new EnvironmentVariable("XDG_DATA_HOME", folder.File("data")))
             {
-                Environment.SetEnvironmentVariable("XDG_DATA_HOME", folder.File("data"));
-                try
-                {
-                    string file = folder.File("report.txt");
-                    File.WriteAllText(file, "old");
-                    Assert.True(CommonFunctions.SafeDelete(file));
-                    Assert.False(File.Exists(file));
-                    Assert.Equal("old", File.ReadAllText(folder.File("data/Trash/files/report.txt")));
+                string file = folder.File("report.txt");
+                File.WriteAllText(file, "old");
+                Assert.True(CommonFunctions.SafeDelete(file));
+                Assert.False(File.Exists(file));
+                Assert.Equal("old", File.ReadAllText(folder.File("data/Trash/files/report.txt")));
 
-                    Assert.False(CommonFunctions.SafeDelete(folder.File("missing.txt")));
-                }
-                finally
-                {
-                    Environment.SetEnvironmentVariable("XDG_DATA_HOME", dataHome);
-                }
+                Assert.False(CommonFunctions.SafeDelete(folder.File("missing.txt")));
             }
         }
 

@@ -8,20 +8,24 @@ using Xunit;
 namespace Selmetra.Tests
 {
     /// <summary>
-    /// Sets LC_ALL, which the kernel32 stand-in reads as the user's locale, until disposed.
+    /// Sets an environment variable until disposed, such as LC_ALL, which the kernel32 stand-in
+    /// reads as the user's locale, or XDG_DATA_HOME, under which the shell32 one keeps the trash.
     /// </summary>
-    internal sealed class UserLocale : IDisposable
+    internal sealed class EnvironmentVariable : IDisposable
     {
-        private readonly string previous = Environment.GetEnvironmentVariable("LC_ALL");
+        private readonly string name;
+        private readonly string previous;
 
-        public UserLocale(string name)
+        public EnvironmentVariable(string name, string value)
         {
-            Environment.SetEnvironmentVariable("LC_ALL", name);
+            this.name = name;
+            previous = Environment.GetEnvironmentVariable(name);
+            Environment.SetEnvironmentVariable(name, value);
         }
 
         public void Dispose()
         {
-            Environment.SetEnvironmentVariable("LC_ALL", previous);
+            Environment.SetEnvironmentVariable(name, previous);
         }
     }
 

@@ -29,7 +29,7 @@ namespace Selmetra.Tests
         [Fact]
         public void MakeValueInternationalReadsNumberText()
         {
-            using (new UserLocale("C"))
+            using (new EnvironmentVariable("LC_ALL", "C"))
             {
                 Assert.Equal(3.75, CommonFunctions.MakeValueInternational("3.75 kg"));
             }
@@ -44,7 +44,7 @@ namespace Selmetra.Tests
         [InlineData("-1", 0d)]
         public void MakeValueInternationalCutsAndRejects(string text, double expected)
         {
-            using (new UserLocale("C"))
+            using (new EnvironmentVariable("LC_ALL", "C"))
             {
                 Assert.Equal(expected, CommonFunctions.MakeValueInternational(text));
             }
@@ -53,7 +53,7 @@ namespace Selmetra.Tests
         [Fact]
         public void MakeValueInternationalUnderCommaSeparator()
         {
-            using (new UserLocale("de_DE.UTF-8"))
+            using (new EnvironmentVariable("LC_ALL", "de_DE.UTF-8"))
             {
                 Assert.Equal(1.5, CommonFunctions.MakeValueInternational("1,5"));
                 Assert.Equal(2.5, CommonFunctions.MakeValueInternational("2,5%"));
@@ -96,17 +96,17 @@ namespace Selmetra.Tests
         [Fact]
         public void DecimalSeparatorFollowsTheUserLocale()
         {
-            using (new UserLocale("C"))
+            using (new EnvironmentVariable("LC_ALL", "C"))
             {
                 Assert.Equal(".", CommonFunctions.DecimalSeparator());
             }
-            using (new UserLocale("de_DE.UTF-8"))
+            using (new EnvironmentVariable("LC_ALL", "de_DE.UTF-8"))
             {
                 Assert.Equal(",", CommonFunctions.DecimalSeparator());
                 Assert.Equal(',', CommonFunctions.DecimalSeparatorChar());
             }
             // A locale that cannot be loaded gives no answer, and the library falls back to ".".
-            using (new UserLocale("xx_XX.UTF-8"))
+            using (new EnvironmentVariable("LC_ALL", "xx_XX.UTF-8"))
             {
                 Assert.Equal(".", CommonFunctions.DecimalSeparator());
             }
@@ -115,7 +115,7 @@ namespace Selmetra.Tests
         [Fact]
         public void SeparatorConversionUnderPoint()
         {
-            using (new UserLocale("C"))
+            using (new EnvironmentVariable("LC_ALL", "C"))
             {
                 Assert.Equal("1.5", CommonFunctions.FormatInternational("1,5"));
                 Assert.Equal("1.234,5", CommonFunctions.FormatInternational("1.234,5"));
@@ -128,7 +128,7 @@ namespace Selmetra.Tests
         [Fact]
         public void SeparatorConversionUnderComma()
         {
-            using (new UserLocale("de_DE.UTF-8"))
+            using (new EnvironmentVariable("LC_ALL", "de_DE.UTF-8"))
             {
                 Assert.Equal("1,5", CommonFunctions.FormatInternational("1.5"));
                 Assert.Equal("1.5", CommonFunctions.ForceDecimal("1,5"));
