@@ -252,6 +252,11 @@ namespace Selmetra
             {
                 CommonFunctions.LogError(argE.Message);
             }
+            catch (FormatException formatE)
+            {
+                CommonFunctions.LogError(formatE.Message);
+                return AppConstants.ErrorResult;
+            }
             // Reached only after an argument exception above; retries the same cut-down text once
             // more.
             adjustedString = CommonFunctions.QuoteExtract(numberText, 0, 1, "%");
@@ -474,6 +479,7 @@ namespace Selmetra
                         // Ensure the GUI stays active, although blocked.
                         System.Windows.Forms.Application.DoEvents();
                     }
+                    System.Threading.Thread.Sleep(millisecondsTimeout % 100);
                 }
             }
             catch (Exception e)
@@ -934,9 +940,7 @@ namespace Selmetra
         {
             try
             {
-                // True only if the full path equals the argument exactly, so relative paths or
-                // different casing return false even when creation succeeded.
-                return System.IO.Directory.CreateDirectory(newDir).FullName == newDir;
+                return System.IO.Directory.CreateDirectory(newDir).Exists;
             }
             catch (Exception e)
             {
@@ -1038,8 +1042,7 @@ namespace Selmetra
         {
             try
             {
-                // No newline is added, so consecutive messages run together in the log file.
-                System.IO.File.AppendAllText(AppConstants.LogFileName, message);
+                System.IO.File.AppendAllText(AppConstants.LogFileName, message + Environment.NewLine);
             }
             catch (Exception e)
             {

@@ -42,6 +42,7 @@ namespace Selmetra.Tests
         [InlineData(null, 0d)]
         [InlineData("  ", 0d)]
         [InlineData("-1", 0d)]
+        [InlineData("5kg", -9999d)]
         public void MakeValueInternationalCutsAndRejects(string text, double expected)
         {
             using (new EnvironmentVariable("LC_ALL", "C"))
