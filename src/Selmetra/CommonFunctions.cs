@@ -872,8 +872,7 @@ namespace Selmetra
             catch (Exception e)
             {
                 Console.WriteLine("Error GetFileCount(): " + e.Message);
-                // Returns the literal -9999, the same value as AppConstants.ErrorResult.
-                return -9999;
+                return AppConstants.ErrorResult;
             }
         }
         /// <summary>
@@ -894,9 +893,8 @@ namespace Selmetra
                 // ignored.
                 int temp = 1000;
                 int leftMostIndex = 1000;
-                // Nine characters, matching the loop bound of 9.
-                char[] invalidChars = { '?', @"\"[0], '/', '<', '>', ':', '*', '|', '"' };
-                for (int i = 0; i < 9; i++)
+                char[] invalidChars = { '?', '\\', '/', '<', '>', ':', '*', '|', '"' };
+                for (int i = 0; i < invalidChars.Length; i++)
                 {
                     if (data.Contains(Convert.ToString(invalidChars[i], CultureInfo.InvariantCulture)))
                     {
