@@ -668,9 +668,7 @@ namespace Selmetra
                 StringBuilder adjustedNumber = new StringBuilder(textWithSeparator.Substring(0, separatorIndex));
                 adjustedNumber.Append('.');
                 adjustedNumber.Append(textWithSeparator.Substring(separatorIndex + 1));
-                textWithSeparator = adjustedNumber.ToString();
-
-                return textWithSeparator;
+                return adjustedNumber.ToString();
             }
             catch (Exception e)
             {
@@ -700,9 +698,7 @@ namespace Selmetra
                     StringBuilder adjustedNumber = new StringBuilder(textWithSeparator.Substring(0, separatorIndex));
                     adjustedNumber.Append(CommonFunctions.DecimalSeparator());
                     adjustedNumber.Append(textWithSeparator.Substring(separatorIndex + 1));
-                    textWithSeparator = adjustedNumber.ToString();
-
-                    return textWithSeparator;
+                    return adjustedNumber.ToString();
                 }
             }
 
@@ -1125,7 +1121,6 @@ namespace Selmetra
             {
                 int dataLength, i, j;
                 double returnedDouble;
-                string output;
 
                 dataLength = numberWithText.Length;
                 returnedDouble = AppConstants.ErrorResult;
@@ -1151,9 +1146,8 @@ namespace Selmetra
                         {
                             // The new value is formatted with the current culture, so a fractional
                             // delta may introduce the locale separator.
-                            output = numberWithText.Substring(0, i) + (returnedDouble + delta).ToString()
+                            return numberWithText.Substring(0, i) + (returnedDouble + delta).ToString()
                                 + numberWithText.Substring(j + 1);
-                            return output;
                         }
                     }
                 }
@@ -1281,15 +1275,13 @@ namespace Selmetra
         {
             try
             {
-                int returnedInt;
                 while (data != string.Empty)
                 {
                     try
                     {
                         // Base must be 2, 8, 10 or 16; any other base throws on every try and ends
                         // at 0.
-                        returnedInt = Convert.ToInt32(data, numberBase);
-                        return returnedInt;
+                        return Convert.ToInt32(data, numberBase);
                     }
                     catch (Exception)
                     {
@@ -1383,14 +1375,12 @@ namespace Selmetra
         {
             try
             {
-                DateTime end = new DateTime();
-                end = DateTime.Now;
+                DateTime end = DateTime.Now;
                 // float keeps about 7 significant digits, so large tick differences lose
                 // sub-second precision.
                 float ticks = end.Ticks - start.Ticks;
                 // Ticks divided by 10,000,000 gives seconds.
-                float TTS = ticks / 10000000;
-                return TTS;
+                return ticks / 10000000;
             }
             catch (Exception e)
             {
