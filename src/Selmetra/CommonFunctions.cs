@@ -120,19 +120,19 @@ namespace Selmetra
                 endExtractionAt = endAt > quote.Length ? quote.Length : endAt;
                 quoteToReturn = string.Empty;
 
-                int testValue;
+                int joinEnd;
                 // When the start is past the clamped end, the count runs to the last field
                 // instead.
                 if (startAt > endExtractionAt)
                 {
-                    testValue = quote.GetUpperBound(0);
+                    joinEnd = quote.GetUpperBound(0);
                 }
                 else
                 {
-                    testValue = endExtractionAt;
+                    joinEnd = endExtractionAt;
                 }
                 // A zero-width range returns the single field at startAt.
-                if ((testValue - startAt) == 0)
+                if ((joinEnd - startAt) == 0)
                 {
                     quoteToReturn = quote[startAt];
                 }
@@ -143,7 +143,7 @@ namespace Selmetra
                 else
                 {
                     // The end index is exclusive: e.g. "a%b%c" with 0..2 on "%" gives "a%b".
-                    quoteToReturn = string.Join(delimiter, quote, startAt, testValue - startAt);
+                    quoteToReturn = string.Join(delimiter, quote, startAt, joinEnd - startAt);
                 }
 
                 if (noTrim)
@@ -356,13 +356,13 @@ namespace Selmetra
         {
             try
             {
-                int lret;
-                StringBuilder lpLC = new StringBuilder(255);
-                lret = NativeMethods.GetLocaleInfo(NativeMethods.UserLocaleId, NativeMethods.DecimalSeparatorType, lpLC, lpLC.Capacity);
-                // lret counts the terminating null, so one is dropped; e.g. lret 2 gives a
-                // one-character separator.
-                if (lret > 0)
-                    return lpLC.ToString().Substring(0, (lret - 1));
+                int charactersWritten;
+                StringBuilder localeData = new StringBuilder(255);
+                charactersWritten = NativeMethods.GetLocaleInfo(NativeMethods.UserLocaleId, NativeMethods.DecimalSeparatorType, localeData, localeData.Capacity);
+                // charactersWritten counts the terminating null, so one is dropped; e.g. 2 gives
+                // a one-character separator.
+                if (charactersWritten > 0)
+                    return localeData.ToString().Substring(0, (charactersWritten - 1));
 
 
                 // Falls back to "." if the lookup fails.
@@ -887,21 +887,21 @@ namespace Selmetra
                 }
                 // 1000 marks "not found", so invalid characters at index 1000 or later are
                 // ignored.
-                int temp = 1000;
+                int foundIndex = 1000;
                 int leftMostIndex = 1000;
                 char[] invalidChars = { '?', '\\', '/', '<', '>', ':', '*', '|', '"' };
                 for (int i = 0; i < invalidChars.Length; i++)
                 {
                     if (data.Contains(Convert.ToString(invalidChars[i], CultureInfo.InvariantCulture)))
                     {
-                        // temp keeps its last value across iterations, so a character not found
-                        // reuses the previous index harmlessly.
-                        temp = data.IndexOf(invalidChars[i]);
+                        // foundIndex keeps its last value across iterations, so a character not
+                        // found reuses the previous index harmlessly.
+                        foundIndex = data.IndexOf(invalidChars[i]);
                     }
 
-                    if (temp < leftMostIndex)
+                    if (foundIndex < leftMostIndex)
                     {
-                        leftMostIndex = temp;
+                        leftMostIndex = foundIndex;
                     }
                 }
                 if (leftMostIndex < 1000)

@@ -96,9 +96,9 @@ namespace Shell
             operationStruct.OperationFlags = Options.ToFlags();
             // SHFileOperation returns 0 on success and a nonzero error code otherwise; the code
             // itself is dropped here.
-            int success = NativeMethods.SHFileOperation(ref operationStruct);
+            int returnCode = NativeMethods.SHFileOperation(ref operationStruct);
             // A user cancelling can still return 0; AnyOperationsAborted is not consulted.
-            if (success == 0) return true;
+            if (returnCode == 0) return true;
             return false;
         }
 
