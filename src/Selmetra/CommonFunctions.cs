@@ -54,14 +54,14 @@ namespace Selmetra
         }
 
         /// <summary>
-        /// Extracts quoted textToExtractFrom in a string using a delimiter. Returned values are not trimmed.
+        /// Extracts fields from a string using a delimiter. Returned values are not trimmed.
         /// </summary>
-        /// <param name="textToExtractFrom">Input string to extract textToExtractFrom from</param>
-        /// <param name="startAt">Index of first textToExtractFrom to start extracting at.</param>
-        /// <param name="endAt">Index of last textToExtractFrom to end (exclusive)</param>
+        /// <param name="textToExtractFrom">Input string to extract fields from</param>
+        /// <param name="startAt">Index of first field to start extracting at.</param>
+        /// <param name="endAt">Index of last field to end (exclusive)</param>
         /// <param name="delimiter">Delimiter which splits textToExtractFrom</param>
         /// <param name="noTrim">If true then output will not be trimmed of whitespace</param>
-        /// <returns>A textToExtractFrom joined by delimiter where startAt and endAt are 0 based indexes</returns>
+        /// <returns>The fields joined by delimiter where startAt and endAt are 0 based indexes</returns>
         public static string QuoteExtract(string textToExtractFrom, int startAt, int endAt, string delimiter, bool noTrim)
         {
             // Passes noTrim straight through, so the result is left untrimmed only when noTrim is
@@ -70,13 +70,13 @@ namespace Selmetra
         }
 
         /// <summary>
-        /// Extracts quoted textToExtractFrom in a string using a delimiter. Returned values are trimmed.
+        /// Extracts fields from a string using a delimiter. Returned values are trimmed.
         /// </summary>
-        /// <param name="textToExtractFrom">Input string to extract textToExtractFrom from</param>
-        /// <param name="startAt">Index of first textToExtractFrom to start extracting at.</param>
-        /// <param name="endAt">Index of last textToExtractFrom to end (exclusive)</param>
+        /// <param name="textToExtractFrom">Input string to extract fields from</param>
+        /// <param name="startAt">Index of first field to start extracting at.</param>
+        /// <param name="endAt">Index of last field to end (exclusive)</param>
         /// <param name="delimiter">Delimiter which splits textToExtractFrom</param>
-        /// <returns>A textToExtractFrom (with no leading or trailing spaces) joined by delimiter where startAt and   endAt are 0 based indexes</returns>
+        /// <returns>The fields (with no leading or trailing spaces) joined by delimiter where startAt and   endAt are 0 based indexes</returns>
         public static string QuoteExtract(string textToExtractFrom, int startAt, int endAt, string delimiter)
         {
             // This overload always trims the result.
@@ -84,14 +84,14 @@ namespace Selmetra
         }
 
         /// <summary>
-        /// Extracts quoted textToExtractFrom in a string using a delimiter.  (static version)
+        /// Extracts fields from a string using a delimiter.  (static version)
         /// </summary>
-        /// <param name="textToExtractFrom">Input string to extract textToExtractFrom from</param>
-        /// <param name="startAt">Index of first textToExtractFrom to start extracting at.</param>
-        /// <param name="endAt">Index of last textToExtractFrom to end (exclusive)</param>
+        /// <param name="textToExtractFrom">Input string to extract fields from</param>
+        /// <param name="startAt">Index of first field to start extracting at.</param>
+        /// <param name="endAt">Index of last field to end (exclusive)</param>
         /// <param name="delimiter">Delimiter which splits textToExtractFrom</param>
         /// <param name="noTrim">If true then output will not be trimmed of whitespace</param>
-        /// <returns>A textToExtractFrom joined by delimiter where startAt and   endAt are 0 based indexes</returns>
+        /// <returns>The fields joined by delimiter where startAt and   endAt are 0 based indexes</returns>
         private static string QuoteExtractS(string textToExtractFrom, int startAt, int endAt, string delimiter, bool noTrim)
         {
             int endExtractionAt;
