@@ -1,13 +1,10 @@
 using Microsoft.VisualBasic;
 using System;
-using System.Collections.Generic;
 using System.Globalization;
-using System.IO;
 using System.Text;
 using System.Windows.Forms;
 using Shell;
 using Constants;
-using Selmetra;
 
 namespace Selmetra
 {
@@ -1459,6 +1456,6 @@ namespace Selmetra
                 return string.Empty;
             }
         }
-    }
         #endregion MiscellaneousUtilities
+    }
 }
